@@ -22,10 +22,12 @@ namespace WED.Tests
         public static readonly string Root = FindRoot(AppDomain.CurrentDomain.BaseDirectory);
         public static readonly string Folder = Path.Combine(Root, "src", "WED_230708");
 
+        static readonly string ConnectionString = XDocument.Load(Path.Combine(Folder, "Web.config")).Descendants("add")
+            .Single(e => (string)e.Attribute("name") == "con").Attribute("connectionString").Value;
+
         public static void Connect()
         {
-            Sql_Connection_.ConnectionString = XDocument.Load(Path.Combine(Folder, "Web.config")).Descendants("add")
-                .Single(e => (string)e.Attribute("name") == "con").Attribute("connectionString").Value;
+            Sql_Connection_.ConnectionString = ConnectionString;
         }
 
         static string FindRoot(string dir)
