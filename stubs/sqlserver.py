@@ -29,7 +29,7 @@ def done(token, status, count):
 
 
 def read_message(conn):
-    kind, data = None, b""
+    data = b""
     while True:
         header = recv_exact(conn, 8)
         kind = header[0]
@@ -120,8 +120,11 @@ def run(statement, params):
     for row in rows:
         result += b"\xd1"
         for value in row:
-            data = None if value is None else str(value).encode("utf-16-le")
-            result += b"\xff\xff" if data is None else struct.pack("<H", len(data)) + data
+            if value is None:
+                result += b"\xff\xff"
+            else:
+                data = str(value).encode("utf-16-le")
+                result += struct.pack("<H", len(data)) + data
     return result, len(rows)
 
 
