@@ -14,7 +14,7 @@ namespace WED
     {
         protected string subjects = "";
         protected string bodys = "";
-        private static string email = "";
+        private string email = "";
         private static string username = "";
 
         private int activeStep;

@@ -45,6 +45,17 @@ namespace WED.Tests
             Assert.Equal(new[] { "N" }, Site.Query("select STATUS from Maillog where Recipient=@value", email));
             string id = Site.Query("select MaillogID from Maillog where Recipient=@value", email)[0];
 
+            EmailSender.SSL = "yes";
+            try
+            {
+                EmailSender.Resendr(id, email, "Score", "<p>Again</p>", null, null);
+            }
+            finally
+            {
+                EmailSender.LoadEmailSetting();
+            }
+            Assert.Equal(new[] { "N" }, Site.Query("select STATUS from Maillog where Recipient=@value", email));
+
             EmailSender.Resendr(id, email, "Score", "<p>Again</p>", null, null);
 
             Assert.Contains("<p>Again</p>", Site.WaitForMail(email));

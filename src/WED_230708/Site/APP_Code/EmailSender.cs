@@ -24,6 +24,7 @@ namespace WED.App_Code
         public static String SMTPHost { get; set; }
         public static String DisplayName { get; set; }
         public static String SSL { get; set; }
+        private static readonly object SettingLock = new object();
 
         private static List<SqlParameter> MailLogParameters(string recipient, string subject, string body)
         {
@@ -41,7 +42,7 @@ namespace WED.App_Code
         {
             try
             {
-                if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); }
+                lock (SettingLock) { if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); } }
                 string Query = "";
                 List<SqlParameter> lstp = null;
                 try
@@ -105,7 +106,7 @@ namespace WED.App_Code
         {
             try
             {
-                if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); }
+                lock (SettingLock) { if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); } }
                 string Query = "";
                 List<SqlParameter> lstp = null;
                 try
@@ -174,13 +175,13 @@ namespace WED.App_Code
         {
             try
             {
-                if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); }
+                lock (SettingLock) { if (String.IsNullOrWhiteSpace(SenderEmail)) { LoadEmailSetting(); } }
                 SmtpClient smtpClient = new SmtpClient();
                 smtpClient.Host = SMTPHost;
                 smtpClient.Port = int.Parse(SenderPort);
                 smtpClient.UseDefaultCredentials = false;
                 smtpClient.Credentials = new NetworkCredential(SenderEmail, SenderPassword);
-                if (SSL.ToLower() == "true")
+                if (SSL.ToLower() == "yes")
                 {
                     smtpClient.EnableSsl = true;
                 }
