@@ -156,7 +156,7 @@ namespace WED
                     {
                         loadtemp();
                         email = emailid;
-                        bodys = bodys.ToString().Replace("#score", total.ToString());
+                        bodys = bodys.Replace("#score", total.ToString());
                         string bodymail = bodys.Replace("#recievername", HttpUtility.HtmlEncode(Pointofcontact));
 
                         EmailSender.sendmail mymail = new EmailSender.sendmail(EmailSender.sendemail);
