@@ -45,6 +45,7 @@ namespace WED.Tests
             Assert.Equal(new[] { "N" }, Site.Query("select STATUS from Maillog where Recipient=@value", email));
             string id = Site.Query("select MaillogID from Maillog where Recipient=@value", email)[0];
 
+            string ssl = EmailSender.SSL;
             EmailSender.SSL = "yes";
             try
             {
@@ -52,7 +53,7 @@ namespace WED.Tests
             }
             finally
             {
-                EmailSender.LoadEmailSetting();
+                EmailSender.SSL = ssl;
             }
             Assert.Equal(new[] { "N" }, Site.Query("select STATUS from Maillog where Recipient=@value", email));
 
